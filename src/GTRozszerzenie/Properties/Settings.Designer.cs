@@ -2,15 +2,11 @@ namespace GTRozszerzenie.Properties
 {
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
     {
-
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 
         public static Settings Default
         {
-            get
-            {
-                return defaultInstance;
-            }
+            get { return defaultInstance; }
         }
 
         // Bound to textBoxPrefiks and saved when the window closes, so the prefix comes back at
@@ -19,14 +15,8 @@ namespace GTRozszerzenie.Properties
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string eanPrefiks
         {
-            get
-            {
-                return ((string)(this["eanPrefiks"]));
-            }
-            set
-            {
-                this["eanPrefiks"] = value;
-            }
+            get { return ((string)(this["eanPrefiks"])); }
+            set { this["eanPrefiks"] = value; }
         }
     }
 }
