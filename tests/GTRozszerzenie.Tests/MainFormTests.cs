@@ -39,9 +39,11 @@ namespace GTRozszerzenie.Tests
         [Fact]
         public void ZamknijZamykaOknoAPrefiksWracaPrzyNastepnymStarcie()
         {
+            // Not the prefix that an earlier run left in the settings file.
+            string prefiks = Properties.Settings.Default.eanPrefiks == "590" ? "591" : "590";
             using (Okno okno = new Okno(null))
             {
-                okno.Pole<TextBox>("textBoxPrefiks").Text = "590";
+                okno.Pole<TextBox>("textBoxPrefiks").Text = prefiks;
                 okno.Pole<Button>("btnZamknij").PerformClick();
                 Assert.True(okno.Form.IsDisposed);
             }
@@ -50,7 +52,7 @@ namespace GTRozszerzenie.Tests
             Properties.Settings.Default.Reload();
             using (Okno okno = new Okno(null))
             {
-                Assert.Equal("590", okno.Pole<TextBox>("textBoxPrefiks").Text);
+                Assert.Equal(prefiks, okno.Pole<TextBox>("textBoxPrefiks").Text);
             }
         }
 
