@@ -1,3 +1,2 @@
--- Sample database that is not a company: it has no inspdm property.
 create table extended_properties (class_desc text, name text, value text);
 insert into extended_properties values ('DATABASE', 'nazwa', 'Magazyn');
