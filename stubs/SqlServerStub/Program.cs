@@ -20,7 +20,8 @@ namespace SqlServerStub;
 
 class Program
 {
-    public static string Katalog;
+    // Database name -> a connection that keeps its in-memory SQLite database for the whole run.
+    public static Dictionary<string, SqliteConnection> Bazy = new Dictionary<string, SqliteConnection>(StringComparer.OrdinalIgnoreCase);
     public static string Uzytkownik;
     public static string Haslo;
 
@@ -31,19 +32,13 @@ class Program
         Haslo = args[2];
         int port = args.Length > 3 ? int.Parse(args[3]) : 1433;
 
-        // SQLite files for this run only; master lists every database that a seed names.
-        Katalog = Path.Combine(Path.GetTempPath(), "SqlServerStub-" + Environment.ProcessId);
-        Directory.CreateDirectory(Katalog);
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Katalog, true);
-        List<string> nazwy = new List<string> { "master" };
         foreach (string skrypt in Directory.GetFiles(args[0], "*.sql").OrderBy(f => f))
         {
-            string nazwa = Path.GetFileNameWithoutExtension(skrypt);
-            nazwy.Add(nazwa);
-            Wykonaj(nazwa, File.ReadAllText(skrypt));
+            Utworz(Path.GetFileNameWithoutExtension(skrypt), File.ReadAllText(skrypt));
         }
-        Wykonaj("master", "create table sysdatabases (name text);"
-            + string.Concat(nazwy.Select(n => "insert into sysdatabases values ('" + n.Replace("'", "''") + "');")));
+        // master is where a login without a database lands, and it lists every database.
+        Utworz("master", "create table sysdatabases (name text);" + string.Concat(
+            Bazy.Keys.Append("master").Select(n => "insert into sysdatabases values ('" + n.Replace("'", "''") + "');")));
 
         TcpListener sluchacz = new TcpListener(IPAddress.Loopback, port);
         sluchacz.Start();
@@ -56,23 +51,22 @@ class Program
     }
 
     //-----------------------------------------------------------------
-    static void Wykonaj(string baza, string sql)
+    static void Utworz(string baza, string sql)
     {
-        using (SqliteConnection polaczenie = new SqliteConnection("Data Source=" + Sciezka(baza)))
+        SqliteConnection polaczenie = new SqliteConnection("Data Source='" + Uri(baza) + "'");
+        polaczenie.Open();
+        using (SqliteCommand cmd = polaczenie.CreateCommand())
         {
-            polaczenie.Open();
-            using (SqliteCommand cmd = polaczenie.CreateCommand())
-            {
-                cmd.CommandText = sql;
-                cmd.ExecuteNonQuery();
-            }
+            cmd.CommandText = sql;
+            cmd.ExecuteNonQuery();
         }
+        Bazy[baza] = polaczenie;
     }
 
     //-----------------------------------------------------------------
-    public static string Sciezka(string baza)
+    public static string Uri(string baza)
     {
-        return Path.Combine(Katalog, baza + ".db");
+        return "file:" + baza + "?mode=memory&cache=shared";
     }
 }
 
@@ -216,19 +210,23 @@ class Polaczenie(TcpClient _klient)
     //-----------------------------------------------------------------
     void ZmienBaze(string nazwa, Tokeny t, int numer, string komunikat)
     {
-        if (!File.Exists(Program.Sciezka(nazwa))) { throw new BladSerwera(numer, 16, string.Format(komunikat, nazwa)); }
+        if (!Program.Bazy.ContainsKey(nazwa)) { throw new BladSerwera(numer, 16, string.Format(komunikat, nazwa)); }
         _baza?.Dispose();
-        // Without pooling, so that a connection comes back without the last one's attach.
-        _baza = new SqliteConnection("Data Source=" + Program.Sciezka(nazwa) + ";Pooling=False");
+        // An empty main of its own, without pooling so that it comes with no earlier attach. SQLite
+        // looks for a table without a schema in the attached databases in their order.
+        _baza = new SqliteConnection("Data Source='file::memory:';Pooling=False");
         _baza.Open();
-        using (SqliteCommand cmd = _baza.CreateCommand())
+        foreach (string baza in new[] { nazwa, "master" }.Distinct(StringComparer.OrdinalIgnoreCase))
         {
-            cmd.CommandText = "attach database $sciezka as master";
-            cmd.Parameters.AddWithValue("$sciezka", Program.Sciezka("master"));
-            cmd.ExecuteNonQuery();
+            using (SqliteCommand cmd = _baza.CreateCommand())
+            {
+                cmd.CommandText = "attach database $uri as [" + baza + "]";
+                cmd.Parameters.AddWithValue("$uri", Program.Uri(baza));
+                cmd.ExecuteNonQuery();
+            }
         }
         _baza.CreateFunction("databasepropertyex", (string baza, string wlasciwosc) =>
-            wlasciwosc.Equals("status", StringComparison.OrdinalIgnoreCase) && File.Exists(Program.Sciezka(baza)) ? "ONLINE" : null);
+            wlasciwosc.Equals("status", StringComparison.OrdinalIgnoreCase) && Program.Bazy.ContainsKey(baza) ? "ONLINE" : null);
         // T-SQL's Len ignores trailing blanks, and Len of NULL is NULL.
         _baza.CreateFunction("len", (object tekst) =>
             tekst == null || tekst is DBNull ? null : (object)(long)Convert.ToString(tekst).TrimEnd(' ').Length);
