@@ -421,6 +421,10 @@ namespace GTRozszerzenie
                                         // it still advances the progress bar.
                                         if (int.TryParse(tw_Symbol, out twrIdIndent) == false) { ok = false; }
                                     }
+                                    // A negative number, or one too long to stand beside the
+                                    // prefix in twelve digits, would make GenerujEan13 throw and
+                                    // end the run midway, so it skips the product the same way.
+                                    if (twrIdIndent < 0 || kodKreskowy.Length + twrIdIndent.ToString().Length > 12) { ok = false; }
                                     if (ok)
                                     {
                                         string dbPodstKodKresktk = twrDataRow["tw_PodstKodKresk"].ToString();
