@@ -377,9 +377,9 @@ namespace GTRozszerzenie
                                 cmdUpdTowar.Parameters.Add("@tw_Id", SqlDbType.Int);
                                 cmdUpdTowar.Prepare();
 
-                                using (SqlCommand cmdSlectTowar = connection.CreateCommand())
+                                using (SqlCommand cmdSelectTowar = connection.CreateCommand())
                                 {
-                                    cmdSlectTowar.CommandText =
+                                    cmdSelectTowar.CommandText =
                                         @"select tw_Id, tw_Symbol, tw_Nazwa, tw_PodstKodKresk, 
                                     tw_Pole1, tw_Pole2, tw_Pole3, tw_Pole4, tw_Pole5, tw_Pole6, tw_Pole7, tw_Pole8
                                     from tw__Towar
@@ -390,10 +390,10 @@ namespace GTRozszerzenie
                                     // NULL code are not selected either.
                                     if (checkBoxNadpisuj.Checked == false)
                                     {
-                                        cmdSlectTowar.CommandText += Environment.NewLine;
-                                        cmdSlectTowar.CommandText += "and Len(tw_PodstKodKresk) = 0";
+                                        cmdSelectTowar.CommandText += Environment.NewLine;
+                                        cmdSelectTowar.CommandText += "and Len(tw_PodstKodKresk) = 0";
                                     }
-                                    using (SqlDataReader twrSqlDataReader = cmdSlectTowar.ExecuteReader())
+                                    using (SqlDataReader twrSqlDataReader = cmdSelectTowar.ExecuteReader())
                                     {
                                         // All rows are loaded into memory before any update, so
                                         // the reader is closed while the update command runs. This
@@ -427,16 +427,16 @@ namespace GTRozszerzenie
                                     if (twrIdIndent < 0 || kodKreskowy.Length + twrIdIndent.ToString().Length > 12) { ok = false; }
                                     if (ok)
                                     {
-                                        string dbPodstKodKresktk = twrDataRow["tw_PodstKodKresk"].ToString();
-                                        string newPodstKodKresktk = GenerujEan13(kodKreskowy, twrIdIndent);
+                                        string dbPodstKodKresk = twrDataRow["tw_PodstKodKresk"].ToString();
+                                        string newPodstKodKresk = GenerujEan13(kodKreskowy, twrIdIndent);
                                         // Products whose stored code already equals the generated
                                         // one are neither written nor counted, so zliczacz holds
                                         // the number of real changes.
-                                        if (dbPodstKodKresktk != newPodstKodKresktk)
+                                        if (dbPodstKodKresk != newPodstKodKresk)
                                         {
                                             // update dbo.tw__Towar
                                             cmdUpdTowar.Parameters["@tw_Id"].Value = tw_Id;
-                                            cmdUpdTowar.Parameters["@tw_PodstKodKresk"].Value = newPodstKodKresktk;
+                                            cmdUpdTowar.Parameters["@tw_PodstKodKresk"].Value = newPodstKodKresk;
                                             cmdUpdTowar.ExecuteNonQuery();
                                             zliczacz += 1;
                                         }
