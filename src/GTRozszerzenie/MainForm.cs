@@ -409,26 +409,26 @@ namespace GTRozszerzenie
                                 {
                                     bool ok = true;
                                     int tw_Id = Convert.ToInt32(twrDataRow["tw_Id"]);
-                                    int twrIdIndent = tw_Id;
+                                    int twrIdent = tw_Id;
                                     if (radioBtnIdentyfikator.Checked)
                                     {
-                                        twrIdIndent = tw_Id;
+                                        twrIdent = tw_Id;
                                     }
                                     else if (radioBtnSymbol.Checked)
                                     {
                                         string tw_Symbol = twrDataRow["tw_Symbol"].ToString();
                                         // A symbol that is not an integer skips the product, but
                                         // it still advances the progress bar.
-                                        if (int.TryParse(tw_Symbol, out twrIdIndent) == false) { ok = false; }
+                                        if (int.TryParse(tw_Symbol, out twrIdent) == false) { ok = false; }
                                     }
                                     // A negative number, or one too long to stand beside the
                                     // prefix in twelve digits, would make GenerujEan13 throw and
                                     // end the run midway, so it skips the product the same way.
-                                    if (twrIdIndent < 0 || kodKreskowy.Length + twrIdIndent.ToString().Length > 12) { ok = false; }
+                                    if (twrIdent < 0 || kodKreskowy.Length + twrIdent.ToString().Length > 12) { ok = false; }
                                     if (ok)
                                     {
                                         string dbPodstKodKresk = twrDataRow["tw_PodstKodKresk"].ToString();
-                                        string newPodstKodKresk = GenerujEan13(kodKreskowy, twrIdIndent);
+                                        string newPodstKodKresk = GenerujEan13(kodKreskowy, twrIdent);
                                         // Products whose stored code already equals the generated
                                         // one are neither written nor counted, so zliczacz holds
                                         // the number of real changes.
