@@ -322,8 +322,8 @@ namespace GTRozszerzenie
             string msgText;
             int zliczacz = 0;
 
-            string kodKreskowy = textBoxPrefiks.Text.Trim();
-            if (kodKreskowy.Length == 0)
+            string prefiks = textBoxPrefiks.Text.Trim();
+            if (prefiks.Length == 0)
             {
                 msgText = "Nie wprowadzono prefiksu kodu kreskowego !";
                 MessageBox.Show(msgText, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -424,11 +424,11 @@ namespace GTRozszerzenie
                                     // A negative number, or one too long to stand beside the
                                     // prefix in twelve digits, would make GenerujEan13 throw and
                                     // end the run midway, so it skips the product the same way.
-                                    if (twrIdent < 0 || kodKreskowy.Length + twrIdent.ToString().Length > 12) { ok = false; }
+                                    if (twrIdent < 0 || prefiks.Length + twrIdent.ToString().Length > 12) { ok = false; }
                                     if (ok)
                                     {
                                         string dbPodstKodKresk = twrDataRow["tw_PodstKodKresk"].ToString();
-                                        string newPodstKodKresk = GenerujEan13(kodKreskowy, twrIdent);
+                                        string newPodstKodKresk = GenerujEan13(prefiks, twrIdent);
                                         // Products whose stored code already equals the generated
                                         // one are neither written nor counted, so zliczacz holds
                                         // the number of real changes.
