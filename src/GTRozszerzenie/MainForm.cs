@@ -103,11 +103,10 @@ namespace GTRozszerzenie
                                             if (val != null)
                                             {
                                                 string nazwa = Convert.ToString(val);
-                                                KeyValuePair<string, string> bdma = new KeyValuePair<string, string>(nazwa, bazaDanych);
                                                 // Remembered only when the configured database
                                                 // answers the query. A failed connection leaves the
                                                 // empty pair in place.
-                                                _podmiotBazaXml = bdma;
+                                                _podmiotBazaXml = new KeyValuePair<string, string>(nazwa, bazaDanych);
                                             }
                                         }
                                     }
@@ -273,8 +272,7 @@ namespace GTRozszerzenie
                                         if (val != null)
                                         {
                                             string nazwa = Convert.ToString(val);
-                                            KeyValuePair<string, string> bdma = new KeyValuePair<string, string>(nazwa, bazaDanych);
-                                            comboBoxPodmiot.Items.Add(bdma);
+                                            comboBoxPodmiot.Items.Add(new KeyValuePair<string, string>(nazwa, bazaDanych));
                                         }
                                     }
                                 }
