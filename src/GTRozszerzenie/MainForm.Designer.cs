@@ -27,7 +27,7 @@ namespace GTRozszerzenie
             this.textBoxSqlServerUzytkownik = new System.Windows.Forms.TextBox();
             this.labelSqlServerUzytkownik = new System.Windows.Forms.Label();
             this.checkBoxSQLServerAutentykacjaWindows = new System.Windows.Forms.CheckBox();
-            this.comboBoxSQLSeverNazwa = new System.Windows.Forms.ComboBox();
+            this.comboBoxSQLServerNazwa = new System.Windows.Forms.ComboBox();
             this.labelSqlServerNazwa = new System.Windows.Forms.Label();
             this.groupBoxPodmiot = new System.Windows.Forms.GroupBox();
             this.comboBoxPodmiot = new System.Windows.Forms.ComboBox();
@@ -55,7 +55,7 @@ namespace GTRozszerzenie
             this.groupBoxSQLServer.Controls.Add(this.textBoxSqlServerUzytkownik);
             this.groupBoxSQLServer.Controls.Add(this.labelSqlServerUzytkownik);
             this.groupBoxSQLServer.Controls.Add(this.checkBoxSQLServerAutentykacjaWindows);
-            this.groupBoxSQLServer.Controls.Add(this.comboBoxSQLSeverNazwa);
+            this.groupBoxSQLServer.Controls.Add(this.comboBoxSQLServerNazwa);
             this.groupBoxSQLServer.Controls.Add(this.labelSqlServerNazwa);
             this.groupBoxSQLServer.Dock = System.Windows.Forms.DockStyle.Top;
             this.groupBoxSQLServer.Location = new System.Drawing.Point(4, 4);
@@ -134,17 +134,17 @@ namespace GTRozszerzenie
             this.checkBoxSQLServerAutentykacjaWindows.Text = "włącz autentykację Windows";
             this.checkBoxSQLServerAutentykacjaWindows.CheckedChanged += new System.EventHandler(this.checkBoxSQLServerAutentykacjaWindows_CheckedChanged);
             // 
-            // comboBoxSQLSeverNazwa
+            // comboBoxSQLServerNazwa
             // 
-            this.comboBoxSQLSeverNazwa.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.comboBoxSQLServerNazwa.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.comboBoxSQLSeverNazwa.FormattingEnabled = true;
-            this.comboBoxSQLSeverNazwa.Location = new System.Drawing.Point(92, 16);
-            this.comboBoxSQLSeverNazwa.Name = "comboBoxSQLSeverNazwa";
-            this.comboBoxSQLSeverNazwa.Size = new System.Drawing.Size(356, 21);
-            this.comboBoxSQLSeverNazwa.Sorted = true;
-            this.comboBoxSQLSeverNazwa.TabIndex = 1;
-            this.comboBoxSQLSeverNazwa.DropDown += new System.EventHandler(this.comboBoxSQLSeverNazwa_DropDown);
+            this.comboBoxSQLServerNazwa.FormattingEnabled = true;
+            this.comboBoxSQLServerNazwa.Location = new System.Drawing.Point(92, 16);
+            this.comboBoxSQLServerNazwa.Name = "comboBoxSQLServerNazwa";
+            this.comboBoxSQLServerNazwa.Size = new System.Drawing.Size(356, 21);
+            this.comboBoxSQLServerNazwa.Sorted = true;
+            this.comboBoxSQLServerNazwa.TabIndex = 1;
+            this.comboBoxSQLServerNazwa.DropDown += new System.EventHandler(this.comboBoxSQLServerNazwa_DropDown);
             // 
             // labelSqlServerNazwa
             // 
@@ -346,7 +346,7 @@ namespace GTRozszerzenie
 
         private System.Windows.Forms.GroupBox groupBoxSQLServer;
         private System.Windows.Forms.Label labelSqlServerNazwa;
-        private System.Windows.Forms.ComboBox comboBoxSQLSeverNazwa;
+        private System.Windows.Forms.ComboBox comboBoxSQLServerNazwa;
         private System.Windows.Forms.CheckBox checkBoxSQLServerAutentykacjaWindows;
         private System.Windows.Forms.Label labelSqlServerUzytkownik;
         private System.Windows.Forms.TextBox textBoxSqlServerUzytkownik;

@@ -43,7 +43,7 @@ namespace GTRozszerzenie
                         if (xmlReader.ReadToFollowing("sql_server"))
                         {
                             xmlReader.ReadStartElement("sql_server");
-                            if (xmlReader.HasValue) { comboBoxSQLSeverNazwa.Text = xmlReader.ReadContentAsString(); }
+                            if (xmlReader.HasValue) { comboBoxSQLServerNazwa.Text = xmlReader.ReadContentAsString(); }
                         }
 
                         // auth_mode - SQL / WINDOWS
@@ -91,7 +91,7 @@ namespace GTRozszerzenie
                                 // domyślnie do bazy danych z pliku konfiguracyjnego Subiekta
                                 try
                                 {
-                                    string sqlConnString = ConnectionString(comboBoxSQLSeverNazwa.Text,
+                                    string sqlConnString = ConnectionString(comboBoxSQLServerNazwa.Text,
                                         checkBoxSQLServerAutentykacjaWindows.Checked, textBoxSqlServerUzytkownik.Text,
                                         textBoxSqlServerHaslo.Text, bazaDanych);
                                     using (SqlConnection connection = new SqlConnection(sqlConnString))
@@ -152,7 +152,7 @@ namespace GTRozszerzenie
         }
 
         //-----------------------------------------------------------------
-        private void comboBoxSQLSeverNazwa_DropDown(object sender, EventArgs e)
+        private void comboBoxSQLServerNazwa_DropDown(object sender, EventArgs e)
         {
             ComboBox control = (sender as ComboBox);
             try
@@ -239,7 +239,7 @@ namespace GTRozszerzenie
                 comboBoxPodmiot.Items.Clear();
                 try
                 {
-                    string sqlConnString = ConnectionString(comboBoxSQLSeverNazwa.Text, 
+                    string sqlConnString = ConnectionString(comboBoxSQLServerNazwa.Text, 
                         checkBoxSQLServerAutentykacjaWindows.Checked, textBoxSqlServerUzytkownik.Text, 
                         textBoxSqlServerHaslo.Text, "");
                     using (SqlConnection connection = new SqlConnection(sqlConnString))
@@ -341,7 +341,7 @@ namespace GTRozszerzenie
             // The cast relies on Generuj being enabled only while an item is selected, which
             // GenerujUpdate keeps true.
             KeyValuePair<string, string> podmiot = (KeyValuePair<string, string>)comboBoxPodmiot.SelectedItem;
-            string sqlConnString = ConnectionString(comboBoxSQLSeverNazwa.Text,
+            string sqlConnString = ConnectionString(comboBoxSQLServerNazwa.Text,
                 checkBoxSQLServerAutentykacjaWindows.Checked, textBoxSqlServerUzytkownik.Text,
                 textBoxSqlServerHaslo.Text, podmiot.Value);
 

@@ -86,7 +86,7 @@ namespace GTRozszerzenie.Tests
         {
             using (Okno okno = new Okno(_serwer.SubiektXml("tajne", "FIRMA_B")))
             {
-                Assert.Equal("127.0.0.1," + _serwer.Port, okno.Pole<ComboBox>("comboBoxSQLSeverNazwa").Text);
+                Assert.Equal("127.0.0.1," + _serwer.Port, okno.Pole<ComboBox>("comboBoxSQLServerNazwa").Text);
                 Assert.Equal("sa", okno.Pole<TextBox>("textBoxSqlServerUzytkownik").Text);
                 Assert.Equal("tajne", okno.Pole<TextBox>("textBoxSqlServerHaslo").Text);
 
